@@ -223,15 +223,15 @@ public class MainMenuManager : MonoBehaviour {
 		if (SoundManager.instance != null) {
 			SoundManager.instance.playGenralButtonSound ();
 		}
-		// The scroller has three pages at 0, 0.5 and 1. Next snaps 0.3 to 0.5 and 0.7 to 1, and
-		// does nothing at 1.
+		// The scroller has three pages at 0, 0.5 and 1. Next snaps 0.3 to 0.5, 0.5 and 0.7 to 1,
+		// and does nothing at 1.
 		if ((scrollValue.GetComponent<Scrollbar> ().value >= 0) && (scrollValue.GetComponent<Scrollbar> ().value < 1)) {
 		
-			if (scrollValue.GetComponent<Scrollbar> ().value <= 0.5f) {
+			if (scrollValue.GetComponent<Scrollbar> ().value < 0.5f) {
 			
 				scrollValue.GetComponent<Scrollbar> ().value = 0.5f;
 
-			} else if (scrollValue.GetComponent<Scrollbar> ().value > 0.5f) {
+			} else if (scrollValue.GetComponent<Scrollbar> ().value >= 0.5f) {
 			
 				scrollValue.GetComponent<Scrollbar> ().value = 1f;
 			}	
