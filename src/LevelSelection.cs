@@ -33,8 +33,8 @@ public class LevelSelection : MonoBehaviour {
     void LevelUnlockReward()
     {
         // Each rewarded ad unlocks one more level, capped at ten; for example 3 becomes 4, and 10
-        // stays 10.
-        if (PlayerPrefs.GetInt("totallevels", 0) < 10)
-            PlayerPrefs.SetInt("totallevels", PlayerPrefs.GetInt("totallevels", 0) + 1);
+        // stays 10. Nothing saved counts as level 1 unlocked, as in OnEnable.
+        if (PlayerPrefs.GetInt("totallevels", 1) < 10)
+            PlayerPrefs.SetInt("totallevels", PlayerPrefs.GetInt("totallevels", 1) + 1);
     }
 }

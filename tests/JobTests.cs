@@ -147,10 +147,10 @@ public class JobTests
 	{
 		var said = Run("MainMenuManager.play", "LevelSelection.UnlockLevel", "LevelSelection.UnlockLevel");
 		Assert.Equal(2, Count(said, "Rewarded ad (chartboost)"));
-		Assert.Equal(2, Pref("totallevels"));
+		Assert.Equal(3, Pref("totallevels"));
 		Run("MainMenuManager.backLevelSelection", "MainMenuManager.play", "MainMenuManager.Next");
-		Assert.True(Shown("Level2"));
-		Assert.Equal(Position("SpawnPoint2"), Position("Character"));
+		Assert.True(Shown("Level3"));
+		Assert.Equal(Position("SpawnPoint3"), Position("Character"));
 	}
 
 	[Fact]
