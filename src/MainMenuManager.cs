@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -42,8 +41,6 @@ public class MainMenuManager : MonoBehaviour {
 
         unlockLevels();
     }
-
-    private static Dictionary<string, int> ls;
 
     // Update is called once per frame
     void Update()
