@@ -1,5 +1,5 @@
-// One test for each job of ../shared/jobs.md, through the example's scenes and commands, then the
-// rules that the jobs rest on.
+// One test for each thing a player does, through the example's scenes and commands, then the
+// rules that those rest on.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
